@@ -109,7 +109,7 @@ public class missileTrigger : MonoBehaviour {
 			// Compares the quaternion's x component, not an angle in degrees.
 			if (((((groundtank.transform.GetChild(i)).transform.FindChild ("Plane012")).transform.FindChild ("naale")).transform.localRotation.x) >= 0.8235f) 
 				{
-					((((groundtank.transform.GetChild(i)).transform.FindChild ("Plane012")).transform.FindChild ("naale")).transform.Rotate (1,0,0));
+					(((groundtank.transform.GetChild(i)).transform.FindChild ("Plane012")).transform.FindChild ("naale")).transform.Rotate (1,0,0);
 				}
 			else
 				{
