@@ -110,22 +110,29 @@ public static class Example {
 	public static void run (params string[] lines) {
 		foreach (string line in lines) {
 			string[] word = (line + " ").Split (' ');
-			MonoBehaviour button = new[] { "trolley", "trigger" }.SelectMany (n => GameObject.Find (n).GetComponents<MonoBehaviour> ())
-				.FirstOrDefault (b => b.GetType ().GetMethod (word [0], BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.Instance) != null);
 			if (word [0] == "wait" && int.TryParse (word [1], out int frames)) {
 				for (; frames > 0; frames--)
 					Engine.Frame ();
 			} else if (word [0] == "enter" && GameObject.FindGameObjectWithTag (word [1]) is GameObject entered) {
-				GameObject.Find ("trigger").SendMessage ("OnTriggerEnter", entered.GetComponent<Collider> ());
-				GameObject.Find ("base").SendMessage ("OnTriggerEnter", entered.GetComponent<Collider> ());
+				foreach (string name in new[] { "trigger", "base" })
+					GameObject.Find (name).SendMessage ("OnTriggerEnter", entered.GetComponent<Collider> ());
 			} else if (word [0] == "show" && GameObject.Find (word [1]) is GameObject o) {
 				Console.WriteLine ($"{o.name}: {(o.activeSelf ? "active" : "inactive")}, tag {o.tag}, at {o.transform.localPosition}, turned {o.transform.localRotation.eulerAngles}"
 					+ string.Concat (o.GetComponents<Component> ().Skip (1).Select (c => ", " + c.GetType ().Name
 						+ (c is Behaviour b ? (b.enabled ? " on" : " off") : "") + (c is Text t ? " \"" + t.text + "\"" : ""))));
-			} else if (button != null)
-				button.GetType ().GetMethod (word [0]).Invoke (button, null);
-			else
+			} else if (!press (word [0]))
 				Console.WriteLine (line + ": no command");
 		}
+	}
+	// Calls the public method of that name on the trolley's or the landing's script, as its button does.
+	static bool press (string method) {
+		foreach (MonoBehaviour script in new[] { "trolley", "trigger" }.SelectMany (n => GameObject.Find (n).GetComponents<MonoBehaviour> ())) {
+			MethodInfo m = script.GetType ().GetMethod (method, BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.Instance);
+			if (m != null) {
+				m.Invoke (script, null);
+				return true;
+			}
+		}
+		return false;
 	}
 }
