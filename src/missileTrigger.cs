@@ -90,9 +90,12 @@ public class missileTrigger : MonoBehaviour {
 				for (int i = 0; i < tanktotalchilds; i++) {
 					(groundtank.transform.GetChild(i).GetComponent(typeof(Animator)) as Animator).enabled=true;
 				}
-				// Update starts a new coroutine on every frame while check is true; each one waits
-				// 7 seconds before stepping the barrels.
-				StartCoroutine(wait());
+				// One coroutine waits 7 seconds, then steps the barrels each frame until the hand-over.
+				if(!once)
+				{
+					StartCoroutine(wait());
+					once=true;
+				}
 			   }
 		  }
 		}
@@ -105,23 +108,25 @@ public class missileTrigger : MonoBehaviour {
 			oonce=true;
 		}
 		yield return new WaitForSeconds(7);
-		for (int i = 0; i < tanktotalchilds; i++) {
-			// Compares the quaternion's x component, not an angle in degrees.
-			if (((((groundtank.transform.GetChild(i)).transform.FindChild ("Plane012")).transform.FindChild ("naale")).transform.localRotation.x) >= 0.8235f) 
-				{
-					(((groundtank.transform.GetChild(i)).transform.FindChild ("Plane012")).transform.FindChild ("naale")).transform.Rotate (1,0,0);
-				}
-			else
-				{
-			sideCamera.SetActive(false);
-					((groundtank.transform.GetChild(0)).transform.FindChild ("Plane012")).transform.FindChild ("naale").transform.FindChild ("Camera").gameObject.SetActive(true);
-			((((groundtank.transform.GetChild(0)).transform.FindChild ("Plane012")).transform.FindChild ("naale")).gameObject.GetComponent(typeof(SimpleMouseRotator1)) as MonoBehaviour).enabled=true;
-					// Clearing check here stops Update from starting further coroutines.
-					check=false;
-					tankGroundControl.SetActive(true);
-				}
+		while (check) {
+			for (int i = 0; i < tanktotalchilds; i++) {
+				// Compares the quaternion's x component, not an angle in degrees.
+				if (((((groundtank.transform.GetChild(i)).transform.FindChild ("Plane012")).transform.FindChild ("naale")).transform.localRotation.x) >= 0.8235f) 
+					{
+						(((groundtank.transform.GetChild(i)).transform.FindChild ("Plane012")).transform.FindChild ("naale")).transform.Rotate (1,0,0);
+					}
+				else
+					{
+				sideCamera.SetActive(false);
+						((groundtank.transform.GetChild(0)).transform.FindChild ("Plane012")).transform.FindChild ("naale").transform.FindChild ("Camera").gameObject.SetActive(true);
+				((((groundtank.transform.GetChild(0)).transform.FindChild ("Plane012")).transform.FindChild ("naale")).gameObject.GetComponent(typeof(SimpleMouseRotator1)) as MonoBehaviour).enabled=true;
+						// Clearing check here ends the stepping.
+						check=false;
+						tankGroundControl.SetActive(true);
+					}
+			}
+			yield return null;
 		}
-		// Called by every finished coroutine, so it can run more than once.
 		mcc.delay ();
 		}
 

@@ -210,6 +210,11 @@ public class trollycontrol : MonoBehaviour {
             dropbtn.GetComponent<Animator>().enabled = false;
             GameManager.missiles--;
             totalmissiles.text = GameManager.missiles.ToString("00");
+            // The rack's 52 slots hold eight groups of six; past the last, j wraps to 0.
+            if (j + 6 > 52)
+            {
+                j = 0;
+            }
 
             mis[j].gameObject.GetComponent<Rigidbody>().isKinematic = false;
             mis[j + 1].gameObject.GetComponent<Rigidbody>().isKinematic = false;
@@ -224,11 +229,6 @@ public class trollycontrol : MonoBehaviour {
             {
                 check = true;
             }
-            // After seven drops j would be 42, so it wraps to 0.
-            if (j >= 40)
-            {
-                j = 0;
-            }            
         }
     }
     public void dropup()

@@ -59,6 +59,16 @@ public class GameTests {
 		Example.run ("wait 180");
 		Assert.True (find ("cam").transform.position.y < -50);
 		Assert.False (missile (11).GetChild (0).GetComponent<MeshRenderer> ().enabled);
+
+		// The rack's eight groups drop in turn, the last one watched like the others.
+		foreach (int count in new[] { 7, 8 }) {
+			Example.build (1, count);
+			pushOut ();
+			for (int i = 0; i < count; i++)
+				Example.run ("dropdown");
+			Example.run ("wait 70");
+			Assert.True (missile (6 * count - 1).GetChild (0).gameObject.activeSelf);
+		}
 	}
 
 	[Fact]
@@ -122,6 +132,10 @@ public class GameTests {
 		Example.run ("wait 200");
 		Assert.True (barrel.localRotation.x < 0.8235f);
 		Assert.True (find ("Camera").activeSelf && barrel.GetComponent<SimpleMouseRotator1> ().enabled && find ("tankGroundControl").activeSelf);
+		// The barrel stays where the mouse aims it once it is handed over.
+		barrel.Rotate (-20, 0, 0);
+		Example.run ("wait 100");
+		Assert.True (barrel.localRotation.x > 0.9f);
 		Assert.True (find ("canvas").activeSelf);
 	}
 
