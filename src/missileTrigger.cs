@@ -21,8 +21,8 @@ public class missileTrigger : MonoBehaviour {
 	public GameObject tankGroundControl;
 	bool check;
 	bool once;
-	bool oncee;
-	bool oonce;
+	bool handedover;
+	bool tagged;
 	MapCanvasController mcc;
 
 	int totalchilds;
@@ -31,8 +31,8 @@ public class missileTrigger : MonoBehaviour {
 		mcc = map.GetComponent<MapCanvasController> ();
 		check = false;
 		once = false;
-		oonce = false;
-		oncee = false;
+		tagged = false;
+		handedover = false;
 		totalchilds = MissileStands.transform.GetChildCount ();
 		tanktotalchilds = groundtank.transform.GetChildCount();
 		}
@@ -59,18 +59,18 @@ public class missileTrigger : MonoBehaviour {
 							print ("player tag");
 					
 						// Only the first stand's barrel gets the Player tag, and only once.
-						if(!oonce)
+						if(!tagged)
 							{
 							((MissileStands.transform.GetChild(0).FindChild ("Missille")).transform.FindChild ("naale")).tag="Player";
-							oonce=true;
+							tagged=true;
 							}
 					
 						}
 					}
 				}
-			// Runs only after the first stand's barrel has been lowered below 11 degrees; oncee
+			// Runs only after the first stand's barrel has been lowered below 11 degrees; handedover
 			// keeps this hand-over to mouse aiming to a single frame.
-			if (((MissileStands.transform.GetChild (0).FindChild ("Missille")).transform.FindChild ("naale")).transform.rotation.eulerAngles.x < 11 && !(oncee)) {
+			if (((MissileStands.transform.GetChild (0).FindChild ("Missille")).transform.FindChild ("naale")).transform.rotation.eulerAngles.x < 11 && !(handedover)) {
 				(((MissileStands.transform.GetChild (0).FindChild ("Missille")).transform.FindChild ("naale")).gameObject.GetComponent (typeof(SimpleMouseRotator)) as MonoBehaviour).enabled = true;
 				sideCamera.SetActive (false);
 				((((MissileStands.transform.GetChild (0).FindChild ("Missille")).transform.FindChild ("naale")).transform.FindChild ("GunCamera"))).gameObject.SetActive (true);
@@ -81,7 +81,7 @@ public class missileTrigger : MonoBehaviour {
 					mcc.delay();
 					once=true;
 				}
-				oncee = true;
+				handedover = true;
 			}		
 		}
 		else if (Guimanager.levelno >= 6) 
@@ -102,10 +102,10 @@ public class missileTrigger : MonoBehaviour {
 		
 	IEnumerator wait()
 	{
-		if(!oonce)
+		if(!tagged)
 		{
 			(((groundtank.transform.GetChild(0)).transform.FindChild ("Plane012")).transform.FindChild ("naale")).tag="Player";
-			oonce=true;
+			tagged=true;
 		}
 		yield return new WaitForSeconds(7);
 		while (check) {
