@@ -19,8 +19,8 @@ public class tanktrollycontrol : MonoBehaviour {
 	public static int j = 0;
 	bool once;
 	public Transform[] tan;
-	int i=0;
-	bool oonce; 
+	int dropped=0;
+	bool watchpending; 
 	bool check;
 	public Text totalmissiles;
 	SmoothFollow sf;
@@ -28,8 +28,8 @@ public class tanktrollycontrol : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		oonce = true;
-		i = 0;
+		watchpending = true;
+		dropped = 0;
 		j = 0;
 		check = false;
 		totalmissiles.text = GameManager.missiles.ToString ("00");
@@ -66,9 +66,9 @@ public class tanktrollycontrol : MonoBehaviour {
 				}
 			}
 		if (GameManager.missiles <= 0) {
-			// Stops at i-1, so the last dropped tank is skipped here and is handled by the check
+			// Stops at dropped-1, so the last dropped tank is skipped here and is handled by the check
 			// block instead.
-			for (int k = 0; k < (i-1); k++) {
+			for (int k = 0; k < (dropped-1); k++) {
 
 				if (!tan [k].transform.GetChild (0).gameObject.activeSelf) {
 					tan [k].transform.Rotate (-90, 0, 0);
@@ -123,35 +123,35 @@ public class tanktrollycontrol : MonoBehaviour {
 		if (GameManager.missiles > 0) {
 			if (j == 0) {
 				if (tanks.transform.localPosition.z < -1.98f) {
-					i++;
+					dropped++;
 					GameManager.missiles--;
 					tan [j].gameObject.GetComponent<Rigidbody> ().isKinematic = false;
 					j++;
 				}
 			} else if (j == 1) {
 				if (tanks.transform.localPosition.z < -5.30f) {
-					i++;
+					dropped++;
 					GameManager.missiles--;
 					tan [j].gameObject.GetComponent<Rigidbody> ().isKinematic = false;
 					j++;
 				}
 			} else if (j == 2) {
 				if (tanks.transform.localPosition.z < -8.8f) {
-					i++;
+					dropped++;
 					GameManager.missiles--;
 					tan [j].gameObject.GetComponent<Rigidbody> ().isKinematic = false;
 					j++;
 				}
 			} else if (j == 3) {
 				if (tanks.transform.localPosition.z < -11) {
-					i++;
+					dropped++;
 					GameManager.missiles--;
 					tan [j].gameObject.GetComponent<Rigidbody> ().isKinematic = false;
 					j++;
 				}
 			} else if (j == 4) {
 				if (tanks.transform.localPosition.z < -13.5f) {
-					i++;
+					dropped++;
 					GameManager.missiles--;
 					tan [j].gameObject.GetComponent<Rigidbody> ().isKinematic = false;
 					j++;
@@ -159,10 +159,10 @@ public class tanktrollycontrol : MonoBehaviour {
 			} 
 		}
 		totalmissiles.text = GameManager.missiles.ToString ("00");
-		// oonce ensures the fall watch starts just once after the last drop.
-		if (GameManager.missiles <= 0 && oonce) {
+		// watchpending ensures the fall watch starts just once after the last drop.
+		if (GameManager.missiles <= 0 && watchpending) {
 			check = true;
-			oonce = false;
+			watchpending = false;
 
 		}
 	}
