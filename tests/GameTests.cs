@@ -1,4 +1,5 @@
-// One test a job, each building the example's scene and playing it by the buttons and frames.
+// One test for each part of play, each building the example's scene and playing it by the
+// buttons and frames.
 // The scripts keep static state, so all tests stay in this one class and never run in parallel.
 using UnityEngine;
 using UnityEngine.UI;
